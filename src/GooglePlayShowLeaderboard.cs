@@ -8,6 +8,8 @@ public class GooglePlayShowLeaderboard : MonoBehaviour
 
 	void Start ()
 	{
+		PlayGamesPlatform.Activate ();
+
 		// The stored map index is zero-based, so adding one gives 1 to 4; an unset key reads as 0,
 		// which selects map 1.
 		currMapNum = PlayerPrefs.GetInt ("currentMap") + 1;

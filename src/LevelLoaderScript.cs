@@ -211,6 +211,7 @@ public class LevelLoaderScript : MonoBehaviour {
 		if(player.GetComponent<MultiMapPlayerScript>() != null){
 			playerScript = player.GetComponent<MultiMapPlayerScript>();			
 		}
+		playerScript.playerSpeed = playerSpeed;
 		curPlayerPos = new Vector3(Mathf.Round(player.transform.position.x),Mathf.Round(player.transform.position.y), player.transform.position.z);
 		
 		//HUD Init
