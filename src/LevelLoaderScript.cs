@@ -345,12 +345,12 @@ public class LevelLoaderScript : MonoBehaviour {
 			iMin = (int)curPlayerPos.x - activeMapSize;
 			iMax = (int)curPlayerPos.x + activeMapSize;
 			jMin = (int)curPlayerPos.y - activeMapSize;
-			jMax = (int)curPlayerPos.y;
+			jMax = (int)curPlayerPos.y + 1;
 			
 		}else if(playerDir == 3){ //Player Goig Down
 			
 			iMin = (int)curPlayerPos.x - activeMapSize;
-			iMax = (int)curPlayerPos.x;
+			iMax = (int)curPlayerPos.x + 1;
 			jMin = (int)curPlayerPos.y - activeMapSize;
 			jMax = (int)curPlayerPos.y + activeMapSize;
 			
