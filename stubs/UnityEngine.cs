@@ -249,8 +249,10 @@ namespace UnityEngine {
 				foreach(GameObject b in boxes){
 					if(a != b && Math.Abs(a.transform.position.x - b.transform.position.x) < 1 && Math.Abs(a.transform.position.y - b.transform.position.y) < 1){
 						overlaps.Add((a, b));
-						foreach(MonoBehaviour behaviour in touching.Contains((a, b)) ? new MonoBehaviour[0] : Behaviours(a)){
-							Send(behaviour, "OnTriggerEnter2D", b.GetComponent<Collider2D>());
+						if(!touching.Contains((a, b))){
+							foreach(MonoBehaviour behaviour in Behaviours(a)){
+								Send(behaviour, "OnTriggerEnter2D", b.GetComponent<Collider2D>());
+							}
 						}
 					}
 				}
