@@ -1,12 +1,10 @@
-// The start: plays Unity's part and no more. It loads the level select on an 800x480 screen, then reads
+// The start: plays Unity's part and no more. It loads the level select on the stand-in's 800x480 screen, then reads
 // typed lines (tap X Y, wait S, pause, resume) and prints the screen after each.
 using System;
 using System.Globalization;
 using UnityEngine;
 
 Scenes.Register();
-Screen.width = 800;
-Screen.height = 480;
 Engine.Load("LevelSelect");
 Engine.Frame();
 Console.Write(Engine.Dump());
