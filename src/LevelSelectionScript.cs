@@ -58,10 +58,10 @@ public class LevelSelectionScript : MonoBehaviour {
 			
 			// Buttons are spaced 0.22 apart in viewport units; the middle two are raised to y
 			// 0.44.
-			Vector3 pos = new Vector3(transButton.transform.position.x + (i * (float)0.22), transButton.transform.position.y, transButton.transform.position.z);
+			Vector3 pos = new Vector3(transButton.transform.position.x + (i * 0.22f), transButton.transform.position.y, transButton.transform.position.z);
 			
 			if(i == 1 || i == 2){
-				pos.y = (float)0.44;
+				pos.y = 0.44f;
 			}
 			
 			transButtonInstance[i] = (GameObject)Instantiate(transButton, pos, Quaternion.identity);
@@ -103,40 +103,40 @@ public class LevelSelectionScript : MonoBehaviour {
 		highlightAnimLevelNum = numOfUnlockedLevels - 1;
 		
 		//Set Level Unlocked Text Pos
-		unlockAllPos[0] = new Vector3((float)0.393, (float)0.34, (float)0.5);
-		unlockAllPos[1] = new Vector3((float)0.393, (float)0.34, (float)0.5);
-		unlockAllPos[2] = new Vector3((float)0.6255, (float)0.34, (float)0.5);
-		unlockAllPos[3] = new Vector3((float)0.8618, (float)0.29, (float)0.5);
+		unlockAllPos[0] = new Vector3(0.393f, 0.34f, 0.5f);
+		unlockAllPos[1] = new Vector3(0.393f, 0.34f, 0.5f);
+		unlockAllPos[2] = new Vector3(0.6255f, 0.34f, 0.5f);
+		unlockAllPos[3] = new Vector3(0.8618f, 0.29f, 0.5f);
 		
 		//Set Unlock Text Pos
-		unlockTextPos[0] = new Vector3((float)0.1605, (float)0.405, (float)0.5);
-		unlockTextPos[1] = new Vector3((float)0.393, (float)0.453, (float)0.5);
-		unlockTextPos[2] = new Vector3((float)0.6255, (float)0.453, (float)0.5);
-		unlockTextPos[3] = new Vector3((float)0.8618, (float)0.405, (float)0.5);
+		unlockTextPos[0] = new Vector3(0.1605f, 0.405f, 0.5f);
+		unlockTextPos[1] = new Vector3(0.393f, 0.453f, 0.5f);
+		unlockTextPos[2] = new Vector3(0.6255f, 0.453f, 0.5f);
+		unlockTextPos[3] = new Vector3(0.8618f, 0.405f, 0.5f);
 		
 		//High Score Pos
-		highScorePos[0] = new Vector3((float)0.1635, (float)0.4155, (float)0.5);
-		highScorePos[1] = new Vector3((float)0.392, (float)0.47, (float)0.5);
-		highScorePos[2] = new Vector3((float)0.627, (float)0.47, (float)0.5);
-		highScorePos[3] = new Vector3((float)0.865, (float)0.4155, (float)0.5);
+		highScorePos[0] = new Vector3(0.1635f, 0.4155f, 0.5f);
+		highScorePos[1] = new Vector3(0.392f, 0.47f, 0.5f);
+		highScorePos[2] = new Vector3(0.627f, 0.47f, 0.5f);
+		highScorePos[3] = new Vector3(0.865f, 0.4155f, 0.5f);
 		
 		//Attempts
-		attemptsPos[0] = new Vector3((float)0.162, (float)0.233, (float)0.5);
-		attemptsPos[1] = new Vector3((float)0.394, (float)0.287, (float)0.5);
-		attemptsPos[2] = new Vector3((float)0.629, (float)0.287, (float)0.5);
-		attemptsPos[3] = new Vector3((float)0.864, (float)0.233, (float)0.5);
+		attemptsPos[0] = new Vector3(0.162f, 0.233f, 0.5f);
+		attemptsPos[1] = new Vector3(0.394f, 0.287f, 0.5f);
+		attemptsPos[2] = new Vector3(0.629f, 0.287f, 0.5f);
+		attemptsPos[3] = new Vector3(0.864f, 0.233f, 0.5f);
 		
 		//Highlight Location
-		highLightPos[0] = new Vector3((float)0.162, (float)0.375, (float)1);
-		highLightPos[1] = new Vector3((float)0.393, (float)0.43, (float)1);
-		highLightPos[2] = new Vector3((float)0.626, (float)0.43, (float)1);
-		highLightPos[3] = new Vector3((float)0.861, (float)0.375, (float)1);
+		highLightPos[0] = new Vector3(0.162f, 0.375f, 1f);
+		highLightPos[1] = new Vector3(0.393f, 0.43f, 1f);
+		highLightPos[2] = new Vector3(0.626f, 0.43f, 1f);
+		highLightPos[3] = new Vector3(0.861f, 0.375f, 1f);
 		
 		//Lock Image Location
-		lockPos[0] = new Vector3((float)0, (float)0.5, (float)0.5);
-		lockPos[1] = new Vector3((float)0.395, (float)0.493, (float)0.5);
-		lockPos[2] = new Vector3((float)0.629, (float)0.493, (float)0.5);
-		lockPos[3] = new Vector3((float)0.864, (float)0.45, (float)0.5);
+		lockPos[0] = new Vector3(0f, 0.5f, 0.5f);
+		lockPos[1] = new Vector3(0.395f, 0.493f, 0.5f);
+		lockPos[2] = new Vector3(0.629f, 0.493f, 0.5f);
+		lockPos[3] = new Vector3(0.864f, 0.45f, 0.5f);
 		
 		//Update Button States
 		unlockTextInstance[0] = (GameObject)Instantiate(unlockTextDisplay, unlockTextPos[0], Quaternion.identity);
