@@ -36,7 +36,7 @@ public class LevelSelectionScript : MonoBehaviour {
 	private GameObject[] selectHighlightInstance = new GameObject[4];
 	
 	private int numOfUnlockedLevels;
-	private float highligtTimer;
+	private float highlightTimer;
 	private int highlightAnimLevelNum;
 	private int prevAnimNum;
 	private bool highlightChanged;
@@ -180,11 +180,11 @@ public class LevelSelectionScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		highligtTimer = highligtTimer + Time.deltaTime;
+		highlightTimer = highlightTimer + Time.deltaTime;
 		
 		// The highlight moves or blinks every half second; highlightChanged gates one step per
 		// interval.
-		if(highligtTimer >= .5){
+		if(highlightTimer >= .5){
 			highlightChanged = false;
 		}
 		
@@ -212,7 +212,7 @@ public class LevelSelectionScript : MonoBehaviour {
 				}
 			
 				highlightChanged = true;
-				highligtTimer = 0;
+				highlightTimer = 0;
 			}
 		}else if(numOfUnlockedLevels == 1 && !highlightChanged){
 			
@@ -232,7 +232,7 @@ public class LevelSelectionScript : MonoBehaviour {
 				
 			}
 				
-			highligtTimer = 0;
+			highlightTimer = 0;
 			highlightChanged = true;
 			
 		}
