@@ -47,9 +47,9 @@ namespace Soomla.Store
 				// Index 0 assumes the store has initialized and lists at least one non-consumable
 				// item; before OnSoomlaStoreInitialized fires the list is null and this throws
 				// outside the try.
-				NonConsumableItem yesMeds = NonConsumableItems[0];
+				NonConsumableItem yesItem = NonConsumableItems[0];
 				try{
-					StoreInventory.BuyItem(yesMeds.ItemId);
+					StoreInventory.BuyItem(yesItem.ItemId);
 				} catch(Exception e) {
                 	Debug.Log("Soomla/Unity" + e.Message);
 				}
