@@ -52,7 +52,7 @@ public class LevelSelectionScript : MonoBehaviour {
 		}
 		
 		if(PlayerPrefs.GetInt("musicBool") == 0 && GameObject.Find("MenuMusic(Clone)") == null ){
-			GameObject menuMusicInstance = (GameObject)Instantiate(menuMusic, menuMusic.transform.position, Quaternion.identity);
+			Instantiate(menuMusic, menuMusic.transform.position, Quaternion.identity);
 		}
 		for(int i=0; i < transButtonInstance.Length; i++){
 			
